@@ -1,0 +1,5 @@
+using Dalnonix.Cms.DependencyInjection;
+
+var builder = WebApplication.CreateBuilder(args);
+builder.Services.AddDalnonixCmsServiceV1();
+builder.Build().Run();
